@@ -1,0 +1,8 @@
+namespace LabScheduler
+{
+	public enum EditFormType
+	{
+		Insert = 0,
+		Update = 1
+	}
+}

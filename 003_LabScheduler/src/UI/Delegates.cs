@@ -1,0 +1,4 @@
+namespace LabScheduler.UI
+{
+	public delegate void ResourceSelectedEventHandler(int resourceId, string resourceName);
+}
