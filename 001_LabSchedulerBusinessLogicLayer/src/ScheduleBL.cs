@@ -30,7 +30,7 @@ namespace LabScheduler.BusinessLogicLayer
             
             switch (DatabaseSettingsReader.DatabaseType)
             {
-                case DatabaseType.ACCESS:
+                case DatabaseType.MicrosoftAccess:
                     sql = string.Format("SELECT Schedule.ScheduleId, Schedule.Subject, Schedule.Comment, "
                                     + "Schedule.Room, Schedule.NoStudents, Schedule.StartTime, Schedule.EndTime, "
                                     + "Reason.ReasonId, Reason.ReasonName, User.UserId, User.UserName, "
@@ -45,7 +45,7 @@ namespace LabScheduler.BusinessLogicLayer
                                     + "ON User.UserId = Schedule.UserId "
                                     + "WHERE ((({0} = 0 or Resource.ResourceId={0})))", resourceId);
                     break;
-                case DatabaseType.MSSQL:
+                case DatabaseType.SqlServer:
                     sql = string.Format("SELECT S.scheduleId, S.subject, S.comment, S.room, S.noStudents, "
                            + "S.startTime, S.endTime, R.reasonId, R.reasonName, U.userId, U.UserName, "
                            + "RS.resourceId, RS.resourceName, C.categoryId, C.categoryName "
@@ -68,7 +68,7 @@ namespace LabScheduler.BusinessLogicLayer
 
             switch (DatabaseSettingsReader.DatabaseType)
             {
-                case DatabaseType.ACCESS:
+                case DatabaseType.MicrosoftAccess:
                     sql = string.Format("SELECT Schedule.ScheduleId, Schedule.Subject, Schedule.Comment, "
                                         + "Schedule.Room, Schedule.NoStudents, Schedule.StartTime, Schedule.EndTime, "
                                         + "Reason.ReasonId, Reason.ReasonName, User.UserId, User.UserName, "
@@ -83,7 +83,7 @@ namespace LabScheduler.BusinessLogicLayer
                                         + "ON User.UserId = Schedule.UserId "
                                         + "WHERE (((Schedule.ScheduleId={0})))", scheduleId);
                     break;
-                case DatabaseType.MSSQL:
+                case DatabaseType.SqlServer:
                     sql = string.Format("SELECT S.scheduleId, S.subject, S.comment, S.room, S.noStudents, "
                         + "S.startTime, S.endTime, R.reasonId, R.reasonName, U.userId, U.UserName, "
                         + "RS.resourceId, RS.resourceName, C.categoryId, C.categoryName "
@@ -215,7 +215,7 @@ namespace LabScheduler.BusinessLogicLayer
                             + ")";
             sql = string.Format(sql, scheduleId, resourceId, startTime, endTime);
 
-            if (DatabaseSettingsReader.DatabaseType == DatabaseType.ACCESS)
+            if (DatabaseSettingsReader.DatabaseType == DatabaseType.MicrosoftAccess)
             {
                 sql = sql.Replace("'", "#");
             }

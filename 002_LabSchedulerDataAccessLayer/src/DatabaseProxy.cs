@@ -95,7 +95,7 @@ namespace LabScheduler.DataAccessLayer
           // A type other than Access or SqlServer leaves the helper null.
           switch (DatabaseSettingsReader.DatabaseType)
           {
-            case DatabaseType.Access:
+            case DatabaseType.MicrosoftAccess:
               _dbHelper = new AccessDatabaseHelper();
               break;
             case DatabaseType.SqlServer:
