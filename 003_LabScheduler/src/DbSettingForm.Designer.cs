@@ -1,5 +1,4 @@
 using System;
-using Janus.Windows.GridEX.EditControls;
 using LabScheduler.BusinessLogicLayer;
 using LabScheduler.Utils;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@ namespace LabScheduler
     using Janus.Windows.GridEX;
 
     using LabScheduler.BusinessLogicLayer;
+    using PropertyCollection = LabScheduler.BusinessLogicLayer.PropertyCollection;
 
     /// <summary>
     /// This class to add, edit resource
