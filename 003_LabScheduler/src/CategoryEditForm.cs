@@ -11,24 +11,11 @@ namespace LabScheduler
 	{
 		private System.Windows.Forms.Label lblCategoryName;
 		private System.Windows.Forms.TextBox txtCategoryName;
-		private System.ComponentModel.Container components = null;
 		private CategoryBL _categoryBL = new CategoryBL();
 
 		public CategoryEditForm(EditFormType formType, int categoryId):base(formType, categoryId)
 		{
 			InitializeComponent();
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()

@@ -13,24 +13,11 @@ namespace LabScheduler
 		private System.Windows.Forms.Label lblPropertyName;
 		private System.Windows.Forms.ComboBox cboCategory;
 		private System.Windows.Forms.TextBox txtPropertyName;
-		private System.ComponentModel.Container components = null;
 		private PropertyBL _propertyBL = new PropertyBL();
 
 		public PropertyEditForm(EditFormType formType, int propertyId):base(formType, propertyId)
 		{
 			InitializeComponent();
-		}
-
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if(components != null)
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
 		}
 
 		private void InitializeComponent()

@@ -8,7 +8,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using LabScheduler.StandIns;
 using Mono.Data.Sqlite;
 
 namespace LabScheduler.StandIns.SqlServer
