@@ -130,6 +130,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void NewResourceAction()
@@ -139,6 +140,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void NewPropertyAction()
@@ -148,6 +150,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void EditCategoryAction()
@@ -161,6 +164,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void EditResourceAction()
@@ -172,6 +176,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void EditPropertyAction()
@@ -183,6 +188,7 @@ namespace LabScheduler
             {
                 FillControls();
             }
+            frm.Dispose();
         }
 
         private void DeleteCategoryAction()

@@ -135,6 +135,7 @@ namespace LabScheduler
 			this.txtPass.Location = new System.Drawing.Point(96, 80);
 			this.txtPass.MaxLength = 50;
 			this.txtPass.Name = "txtPass";
+			this.txtPass.PasswordChar = '*';
 			this.txtPass.Size = new System.Drawing.Size(300, 20);
 			this.txtPass.TabIndex = 2;
 			this.txtPass.Text = "";

@@ -222,6 +222,7 @@ namespace LabScheduler
 			{
 				this.FillControls();
 			}
+			userEditForm.Dispose();
 		}
 
 		private void EditUserAction() 
@@ -239,6 +240,7 @@ namespace LabScheduler
 			{
 				this.FillControls();
 			}
+			userEditForm.Dispose();
 		}
 
 		private void DeleteUserAction() 

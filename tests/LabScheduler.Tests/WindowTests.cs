@@ -45,6 +45,19 @@ namespace LabScheduler.Tests
         }
 
         [Fact]
+        public void EditUserFormHidesTheStoredPassword()
+        {
+            int adminId = UserTests.IdOf(new UserBL().GetUsers(), "userName", "admin");
+            using (UserEditForm userEditForm = new UserEditForm(EditFormType.Update, adminId))
+            {
+                userEditForm.Show();
+                TextBox txtPass = Find<TextBox>(userEditForm, "txtPass");
+                Assert.Equal("admin", txtPass.Text);
+                Assert.NotEqual('\0', txtPass.PasswordChar);
+            }
+        }
+
+        [Fact]
         public void MainWindowShowsTheUsersAndTheResourceTree()
         {
             new ScheduleTests.Booking("ivy");
