@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using LabScheduler.DataAccessLayer;
 using LabScheduler.Utils;
 
@@ -107,7 +108,7 @@ namespace LabScheduler.BusinessLogicLayer
                 + ") VALUES ("
                 + "'{0}', '{1}', '{2}', {3}, {4}, {5}, '{6}', '{7}', '{8}'"
                 + ")";
-            sql = string.Format(sql, Quote(subject), Quote(room), Quote(noStudents), userId, reasonId, resourceId, Quote(comment), startTime, endTime);
+            sql = string.Format(CultureInfo.InvariantCulture, sql, Quote(subject), Quote(room), Quote(noStudents), userId, reasonId, resourceId, Quote(comment), startTime, endTime);
             DatabaseProxy.ExecuteCommand(sql);
         }
 	
@@ -117,7 +118,7 @@ namespace LabScheduler.BusinessLogicLayer
                 + "subject = '{1}', room = '{2}', noStudents = '{3}', reasonId = {4}, resourceId = {5}, "
                 + "comment = '{6}', startTime = '{7}', endTime = '{8}' "
                 + "WHERE scheduleId = {0}";
-            sql = string.Format(sql, scheduleId, Quote(subject), Quote(room), Quote(noStudents), reasonId, resourceId, Quote(comment), startTime, endTime);
+            sql = string.Format(CultureInfo.InvariantCulture, sql, scheduleId, Quote(subject), Quote(room), Quote(noStudents), reasonId, resourceId, Quote(comment), startTime, endTime);
             DatabaseProxy.ExecuteCommand(sql);
         }
 	
@@ -209,11 +210,11 @@ namespace LabScheduler.BusinessLogicLayer
             string sql = "SELECT COUNT(scheduleId) FROM schedule WHERE scheduleId <> {0} AND resourceId = {1} "
                             + "AND (("
                             + "startTime < '{2}' AND endTime > '{2}' AND endTime < '{3}') "
-                            + "OR (startTime > '{2}' AND startTime < '{3}' AND endTime > '{2}' AND endTime < '{3}') "
+                            + "OR (startTime >= '{2}' AND startTime < '{3}' AND endTime > '{2}' AND endTime < '{3}') "
                             + "OR (startTime > '{2}' AND startTime < '{3}' AND endTime >= '{3}') "
                             + "OR (startTime <= '{2}' AND endTime >= '{3}') "
                             + ")";
-            sql = string.Format(sql, scheduleId, resourceId, startTime, endTime);
+            sql = string.Format(CultureInfo.InvariantCulture, sql, scheduleId, resourceId, startTime, endTime);
 
             if (DatabaseSettingsReader.DatabaseType == DatabaseType.MicrosoftAccess)
             {

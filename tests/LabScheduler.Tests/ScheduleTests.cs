@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using LabScheduler.BusinessLogicLayer;
 using Xunit;
 
@@ -74,6 +75,20 @@ namespace LabScheduler.Tests
             Assert.Equal(booking.End.AddHours(3), row["endTime"]);
             Assert.Equal(0, scheduleBL.GetSchedules(booking.ResourceId).Rows.Count);
 
+            // A culture that writes the day before the month stores the same date
+            DateTime dayFirst = new DateTime(DateTime.Today.Year + 1, 1, 13, 10, 0, 0);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                scheduleBL.UpdateSchedule(booking.ScheduleId, "Exam", "R2", "30", other.ReasonId, other.ResourceId, "note", dayFirst, dayFirst.AddHours(1));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(dayFirst, scheduleBL.GetSchedule(booking.ScheduleId)["startTime"]);
+
             scheduleBL.DeleteSchedule(booking.ScheduleId);
             Assert.Equal(1, scheduleBL.GetSchedules(other.ResourceId).Rows.Count);
         }
@@ -107,6 +122,7 @@ namespace LabScheduler.Tests
             Assert.Equal(overlap, CheckErrors(owner, 0, booking.ResourceId, "Overlap", booking.Start.AddMinutes(-30), booking.Start.AddMinutes(30)));
             Assert.Equal(overlap, CheckErrors(owner, 0, booking.ResourceId, "Inside", booking.Start.AddMinutes(15), booking.End.AddMinutes(-15)));
             Assert.Equal(overlap, CheckErrors(owner, 0, booking.ResourceId, "Around", booking.Start.AddMinutes(-15), booking.End.AddMinutes(15)));
+            Assert.Equal(overlap, CheckErrors(owner, 0, booking.ResourceId, "Same start", booking.Start, booking.End.AddMinutes(15)));
         }
 
         [Fact]
