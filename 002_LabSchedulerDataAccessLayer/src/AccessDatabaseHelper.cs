@@ -23,19 +23,21 @@ namespace LabScheduler.DataAccessLayer
       // ApplicationException with the original error as its inner exception.
       try
       {
-        OleDbConnection cn = new OleDbConnection(cnString);
-        cn.Open();
-        OleDbCommand cmd = new OleDbCommand();
-        cmd.Connection = cn;
-        cmd.CommandText = sql;
-        cmd.CommandType = CommandType.Text;
+        using (OleDbConnection cn = new OleDbConnection(cnString))
+        {
+          cn.Open();
+          OleDbCommand cmd = new OleDbCommand();
+          cmd.Connection = cn;
+          cmd.CommandText = sql;
+          cmd.CommandType = CommandType.Text;
 
-        DataSet ds = new DataSet();
-        // The adapter runs the command on the already open connection and adds one table to the
-        // data set for each result set the SQL returns.
-        OleDbDataAdapter oda = new OleDbDataAdapter(cmd);
-        oda.Fill(ds);
-        return ds;
+          DataSet ds = new DataSet();
+          // The adapter runs the command on the already open connection and adds one table to the
+          // data set for each result set the SQL returns.
+          OleDbDataAdapter oda = new OleDbDataAdapter(cmd);
+          oda.Fill(ds);
+          return ds;
+        }
       }
       catch (Exception ex)
       {
@@ -51,22 +53,24 @@ namespace LabScheduler.DataAccessLayer
     /// <returns>An Int indicated that the command has executed.</returns>
     public int ExecuteCommand(string cnString, string sql)
     {
+      int ret = 0;
       try
       {
-        OleDbConnection cn = new OleDbConnection(cnString);
-        cn.Open();
-        OleDbCommand cmd = new OleDbCommand(sql, cn);
-        // The affected-row count from ExecuteNonQuery is discarded, so this method always returns
-        // 0 when it succeeds, unlike the SQL Server helper.
-        cmd.ExecuteNonQuery();
-        cn.Close();
+        using (OleDbConnection cn = new OleDbConnection(cnString))
+        {
+          cn.Open();
+          OleDbCommand cmd = new OleDbCommand(sql, cn);
+          // Returns the affected-row count from ExecuteNonQuery, as the SQL Server helper does.
+          ret = cmd.ExecuteNonQuery();
+          cn.Close();
+        }
       }
       catch (Exception ex)
       {
         throw new ApplicationException("Command not executed!", ex);
       }
 
-      return 0;
+      return ret;
     }
 
     /// <summary>
@@ -98,11 +102,13 @@ namespace LabScheduler.DataAccessLayer
 
       try
       {
-        OleDbConnection cn = new OleDbConnection(cnString);
-        cn.Open();
-        if (cn.State == ConnectionState.Open)
+        using (OleDbConnection cn = new OleDbConnection(cnString))
         {
-          ret = true;
+          cn.Open();
+          if (cn.State == ConnectionState.Open)
+          {
+            ret = true;
+          }
         }
       }
       catch

@@ -20,18 +20,20 @@ namespace LabScheduler.DataAccessLayer
         {
             // Errors propagate as the original SqlClient exceptions; unlike the Access helper,
             // nothing here wraps them in an ApplicationException.
-            SqlConnection cn = new SqlConnection(cnString);
-            cn.Open();
-            SqlCommand cmd = new SqlCommand();
-            cmd.Connection = cn;
-            cmd.CommandText = sql;
-            cmd.CommandType = CommandType.Text;
+            using (SqlConnection cn = new SqlConnection(cnString))
+            {
+                cn.Open();
+                SqlCommand cmd = new SqlCommand();
+                cmd.Connection = cn;
+                cmd.CommandText = sql;
+                cmd.CommandType = CommandType.Text;
 
-            DataSet ds = new DataSet();
-            // Fill adds one table to the data set for each result set the SQL returns.
-            SqlDataAdapter oda = new SqlDataAdapter(cmd);
-            oda.Fill(ds);
-            return ds;
+                DataSet ds = new DataSet();
+                // Fill adds one table to the data set for each result set the SQL returns.
+                SqlDataAdapter oda = new SqlDataAdapter(cmd);
+                oda.Fill(ds);
+                return ds;
+            }
         }
 
         /// <summary>
@@ -42,16 +44,18 @@ namespace LabScheduler.DataAccessLayer
         /// <returns>An Int indicated that the command has executed.</returns>
         public int ExecuteCommand(string cnString, string sql)
         {
-            SqlConnection cn = new SqlConnection(cnString);
-            cn.Open();
-            SqlCommand cmd = new SqlCommand();
-            cmd.Connection = cn;
-            cmd.CommandType = CommandType.Text;
-            cmd.CommandText = sql;
-            // Returns the affected-row count from ExecuteNonQuery; for statements that affect no
-            // rows, such as DDL, this is -1.
-            int ret = cmd.ExecuteNonQuery();
-            return ret;
+            using (SqlConnection cn = new SqlConnection(cnString))
+            using (SqlCommand cmd = new SqlCommand())
+            {
+                cn.Open();
+                cmd.Connection = cn;
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = sql;
+                // Returns the affected-row count from ExecuteNonQuery; for statements that affect no
+                // rows, such as DDL, this is -1.
+                int ret = cmd.ExecuteNonQuery();
+                return ret;
+            }
         }
 
         /// <summary>
@@ -86,11 +90,13 @@ namespace LabScheduler.DataAccessLayer
 
             try
             {
-                SqlConnection cn = new SqlConnection(cnString);
-                cn.Open();
-                if (cn.State == ConnectionState.Open)
+                using (SqlConnection cn = new SqlConnection(cnString))
                 {
-                    ret = true;
+                    cn.Open();
+                    if (cn.State == ConnectionState.Open)
+                    {
+                        ret = true;
+                    }
                 }
             }
             catch

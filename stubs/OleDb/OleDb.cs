@@ -11,7 +11,7 @@ namespace System.Data.OleDb
     /// <summary>
     /// A connection to the file named by the Data Source of a Jet 4.0 connection string.
     /// </summary>
-    public class OleDbConnection
+    public class OleDbConnection : IDisposable
     {
         private const string JET_PROVIDER = "Microsoft.Jet.OLEDB.4.0";
 
@@ -57,6 +57,11 @@ namespace System.Data.OleDb
                 _database.Close();
                 _database = null;
             }
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
     }
 
