@@ -36,9 +36,9 @@ namespace LabScheduler.BusinessLogicLayer {
 			tempDs.Relations.Add(categoryResourceRelation);
 			// Properties are tied to resources by ResourceId, so a property row whose resource is
 			// missing fails the same way.
-			DataRelation resourcePropetyRelation = new DataRelation("ResourcePropertyRelation",
+			DataRelation resourcePropertyRelation = new DataRelation("ResourcePropertyRelation",
 				tempDs.Tables[1].Columns["ResourceId"], tempDs.Tables[2].Columns["ResourceId"]);
-			tempDs.Relations.Add(resourcePropetyRelation);
+			tempDs.Relations.Add(resourcePropertyRelation);
 			return tempDs;
 		}
 		/// <summary>

@@ -41,10 +41,10 @@ namespace LabScheduler.BusinessLogicLayer {
         /// <param name="resourceId">Resource Id</param>
         /// <returns>A DataRow with the resource data</returns>
         public DataRow GetResource(int resourceId) {
-			string sqlGetReasource = string.Format(
+			string sqlGetResource = string.Format(
 			"SELECT R.resourceId, R.resourceName, C.categoryId, C.categoryName FROM resource R INNER JOIN category C on C.categoryId = R.categoryId WHERE resourceId = {0}",
 			resourceId);
-            DataSet ds = DatabaseProxy.ExecuteDataSet(sqlGetReasource);
+            DataSet ds = DatabaseProxy.ExecuteDataSet(sqlGetResource);
 			// The inner join means a resource whose category is missing returns no row and Rows[0]
 			// throws.
 			return ds.Tables[0].Rows[0];
@@ -177,10 +177,10 @@ namespace LabScheduler.BusinessLogicLayer {
 				resourceId);
 			DatabaseProxy.ExecuteCommand(sqlDeleteResourceProperties);
 
-			string sqlCheckResource = 
+			string sqlDeleteResource = 
 			string.Format("DELETE FROM resource WHERE resourceId = {0}",
 				resourceId);
-			DatabaseProxy.ExecuteCommand(sqlCheckResource);
+			DatabaseProxy.ExecuteCommand(sqlDeleteResource);
 		}
 
         /// <summary>

@@ -222,8 +222,8 @@ namespace LabScheduler.BusinessLogicLayer
             }
 
             DataSet ds = DatabaseProxy.ExecuteDataSet(sql);
-            int numberOfschedules = (int)ds.Tables[0].Rows[0][0];
-            return (numberOfschedules > 0);
+            int numberOfSchedules = (int)ds.Tables[0].Rows[0][0];
+            return (numberOfSchedules > 0);
         }
     }
 }

@@ -88,9 +88,9 @@ namespace LabScheduler.BusinessLogicLayer
         {
             string sql = string.Format("SELECT COUNT(scheduleId) FROM schedule WHERE userId = {0} ", userId); 
             DataSet ds = DatabaseProxy.ExecuteDataSet(sql);
-            int numberOfschedules = int.Parse(ds.Tables[0].Rows[0][0].ToString());
+            int numberOfSchedules = int.Parse(ds.Tables[0].Rows[0][0].ToString());
 
-            if (numberOfschedules > 0)
+            if (numberOfSchedules > 0)
             {
                 this.AddError(new ErrorBL(USER_USED));
             }

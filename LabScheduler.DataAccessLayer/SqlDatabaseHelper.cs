@@ -30,8 +30,8 @@ namespace LabScheduler.DataAccessLayer
 
                 DataSet ds = new DataSet();
                 // Fill adds one table to the data set for each result set the SQL returns.
-                SqlDataAdapter oda = new SqlDataAdapter(cmd);
-                oda.Fill(ds);
+                SqlDataAdapter sda = new SqlDataAdapter(cmd);
+                sda.Fill(ds);
                 return ds;
             }
         }

@@ -309,7 +309,7 @@ namespace LabScheduler
             this.Controls.Add(this.grdResource);
             this.Name = "ResourceViewControl";
             this.Size = new System.Drawing.Size(592, 369);
-            this.Load += new System.EventHandler(this.ResourceControl_Load);
+            this.Load += new System.EventHandler(this.ResourceViewControl_Load);
             ((System.ComponentModel.ISupportInitialize)(this.grdResource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.uiCommandManager1.EditContextMenu)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.uiCommandManager1)).EndInit();

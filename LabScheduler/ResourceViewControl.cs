@@ -24,7 +24,7 @@ namespace LabScheduler
         /// The tree is filled once on load and again after every successful insert, update or
         /// delete.
         /// </summary>
-        private void ResourceControl_Load(object sender, EventArgs e)
+        private void ResourceViewControl_Load(object sender, EventArgs e)
         {
             FillControls();
         }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace LabScheduler
 {
 	/// <summary>
-	/// The main window, holding the user view and the resource view; there is one, through Instace.
+	/// The main window, holding the user view and the resource view; there is one, through Instance.
 	/// </summary>
 	public class StartForm : System.Windows.Forms.Form
 	{
@@ -21,7 +21,7 @@ namespace LabScheduler
 			InitializeComponent();
 		}
 
-		public static StartForm Instace
+		public static StartForm Instance
 		{
 			get
 			{

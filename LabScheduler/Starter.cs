@@ -12,8 +12,8 @@ namespace LabScheduler
 			DatabaseSettingsBL dbSettingBl = new DatabaseSettingsBL();
 			if (!dbSettingBl.ExistsDatabaseSettings() || !dbSettingBl.CheckConnection()) 
 			{
-				DbSettingForm dbSettingform = new DbSettingForm();
-				dbSettingform.ShowDialog();
+				DbSettingForm dbSettingForm = new DbSettingForm();
+				dbSettingForm.ShowDialog();
 			}
 			
 			Settings.LoadSettings();
@@ -23,7 +23,7 @@ namespace LabScheduler
 			
 			if (result == DialogResult.OK)
 			{
-				Application.Run(StartForm.Instace);
+				Application.Run(StartForm.Instance);
 			}         
 		}
 	}

@@ -47,9 +47,9 @@ namespace LabScheduler
 				, MessageBoxIcon.Information);
 		}
 
-		public static DialogResult ShowQuestion(string messsage) 
+		public static DialogResult ShowQuestion(string message) 
 		{
-			return MessageBox.Show(messsage, "Lab Scheduler"
+			return MessageBox.Show(message, "Lab Scheduler"
 				, MessageBoxButtons.YesNo
 				, MessageBoxIcon.Question);
 		}

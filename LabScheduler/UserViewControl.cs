@@ -149,7 +149,7 @@ namespace LabScheduler
 			this.Controls.Add(this.grdUser);
 			this.Name = "UserViewControl";
 			this.Size = new System.Drawing.Size(510, 334);
-			this.Load += new System.EventHandler(this.UsersControl_Load);
+			this.Load += new System.EventHandler(this.UserViewControl_Load);
 			((System.ComponentModel.ISupportInitialize)(this.grdUser)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.uiCommandManager1.EditContextMenu)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.uiCommandManager1)).EndInit();
@@ -164,7 +164,7 @@ namespace LabScheduler
 			InitializeComponent();
 		}
 
-		private void UsersControl_Load(object sender, System.EventArgs e)
+		private void UserViewControl_Load(object sender, System.EventArgs e)
 		{
 			FillControls();
 		}

@@ -69,8 +69,8 @@ namespace LabScheduler.Tests
             resourceBL.InsertResource(categoryId, "Hall of ivy", properties);
 
             Settings.LoadSettings();
-            StartForm startForm = StartForm.Instace;
-            Assert.Same(startForm, StartForm.Instace);
+            StartForm startForm = StartForm.Instance;
+            Assert.Same(startForm, StartForm.Instance);
             startForm.Show();
             TabControl tabViews = Find<TabControl>(startForm, "tabViews");
             foreach (TabPage page in tabViews.TabPages)
