@@ -66,7 +66,7 @@ namespace LabScheduler.BusinessLogicLayer {
         /// <returns>Returns the index the property was added</returns>
         public int Add(Property property) {
             // The returned index counts from zero in insertion order.
-            return base.List.Add(property); ;
+            return base.List.Add(property);
         }
     }
 }

@@ -217,7 +217,7 @@ namespace LabScheduler.BusinessLogicLayer {
 			// The cast to int throws if COUNT is returned as another numeric type.
 			int count = (int)ds.Tables[0].Rows[0][0];
 			if (count > 0) {
-				this. AddError(new ErrorBL(RESOURCE_USED));
+				this.AddError(new ErrorBL(RESOURCE_USED));
 			}
 			return (this.NumberOfErrors == 0);
 		}

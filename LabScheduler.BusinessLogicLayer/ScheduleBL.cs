@@ -183,9 +183,9 @@ namespace LabScheduler.BusinessLogicLayer
                 }
             }
 
-            if (endTime.Subtract(now).Days > LabScheduler.BusinessLogicLayer.Settings.CalendarAdvanceDays)
+            if (endTime.Subtract(now).Days > Settings.CalendarAdvanceDays)
             {
-                this.AddError(new ErrorBL(string.Format(SCHEDULE_IN_THE_FUTURE, LabScheduler.BusinessLogicLayer.Settings.CalendarAdvanceDays)));
+                this.AddError(new ErrorBL(string.Format(SCHEDULE_IN_THE_FUTURE, Settings.CalendarAdvanceDays)));
             }
 
             if (IsResourceAlreadyScheduled(scheduleId, resourceId, startTime, endTime))

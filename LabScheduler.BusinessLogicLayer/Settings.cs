@@ -47,8 +47,7 @@ namespace LabScheduler.BusinessLogicLayer
         {
             get 
             {
-                DateTime value = DateTime.Parse(_settings["Calendar.DayStartHour"]); 
-                return value;
+                return DateTime.Parse(_settings["Calendar.DayStartHour"]);
             }
 
             set 
@@ -62,8 +61,7 @@ namespace LabScheduler.BusinessLogicLayer
         {
             get 
             {
-                DateTime value = DateTime.Parse(_settings["Calendar.DayEndHour"]);
-                return value; 
+                return DateTime.Parse(_settings["Calendar.DayEndHour"]);
             }
             
             set 
@@ -90,8 +88,7 @@ namespace LabScheduler.BusinessLogicLayer
         {
             get 
             {
-                int value = int.Parse(_settings["Calendar.AdvanceDays"]);
-                return value; 
+                return int.Parse(_settings["Calendar.AdvanceDays"]);
             }
             
             set 

@@ -45,7 +45,6 @@ namespace LabScheduler.DataAccessLayer
     /// </summary>
     public static bool CheckConnection(DatabaseSettingsDataSet dbSettings)
     {
-      bool ret = false;
       DatabaseSettingsDataSet.SettingsRow row = dbSettings.Settings[0];
 
       IDatabaseHelper db = null;
@@ -54,15 +53,14 @@ namespace LabScheduler.DataAccessLayer
       // the CheckConnection call below throws.
       if (row.DatabaseType == "Access")
       {
-        db = (IDatabaseHelper)new AccessDatabaseHelper();
+        db = new AccessDatabaseHelper();
       }
       else if (row.DatabaseType == "SqlServer")
       {
-        db = (IDatabaseHelper)new SqlDatabaseHelper();
+        db = new SqlDatabaseHelper();
       }
 
-      ret = db.CheckConnection(row);
-      return ret;
+      return db.CheckConnection(row);
     }
 
     #region Private Members

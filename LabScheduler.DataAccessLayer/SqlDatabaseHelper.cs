@@ -53,8 +53,7 @@ namespace LabScheduler.DataAccessLayer
                 cmd.CommandText = sql;
                 // Returns the affected-row count from ExecuteNonQuery; for statements that affect no
                 // rows, such as DDL, this is -1.
-                int ret = cmd.ExecuteNonQuery();
-                return ret;
+                return cmd.ExecuteNonQuery();
             }
         }
 

@@ -397,10 +397,10 @@ namespace LabScheduler
 		{
 			this.btnAccessFilePath.Enabled = enable;
 			this.txtAccessPassword.Enabled = enable;
-			this.txtSQLDataSource.Enabled =! enable;
-			this.txtSQLInitialCatalog.Enabled =! enable;
-			this.txtSQLUser.Enabled =! enable; 
-			this.txtSQLPassword.Enabled =! enable; 
+			this.txtSQLDataSource.Enabled = !enable;
+			this.txtSQLInitialCatalog.Enabled = !enable;
+			this.txtSQLUser.Enabled = !enable; 
+			this.txtSQLPassword.Enabled = !enable; 
 		}
 
 		private void DisableAll()

@@ -164,8 +164,7 @@ namespace LabScheduler
         /// <returns>validity</returns>
         protected override bool IsValid()
         {
-            bool isValid;
-            isValid = this._resourceBL.IsValid(EntityId, txtResourceName.Text);
+            bool isValid = this._resourceBL.IsValid(EntityId, txtResourceName.Text);
             if (!isValid)
             {
                 // Errors are shown here, so callers only act on the returned flag.
@@ -195,8 +194,7 @@ namespace LabScheduler
         /// </summary>
         protected override void FillData()
         {
-            DataRow dtrData;
-            dtrData = this._resourceBL.GetResource(EntityId);
+            DataRow dtrData = this._resourceBL.GetResource(EntityId);
             txtResourceName.Text = dtrData["ResourceName"].ToString();
             // Setting the category here also raises SelectedIndexChanged, so the grid must be
             // filled after it or the category's blank properties would replace the resource's

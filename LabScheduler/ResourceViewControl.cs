@@ -283,8 +283,7 @@ namespace LabScheduler
             Janus.Windows.GridEX.GridEXRow row = grdResource.SelectedItems[0].GetRow();
             // A grid row bound to a DataTable carries a DataRowView; the underlying DataRow is
             // returned so callers can read its table name and columns.
-            DataRow dr = (row.DataRow as DataRowView).Row;
-            return dr;
+            return (row.DataRow as DataRowView).Row;
         }
     }
 }

@@ -204,8 +204,7 @@ namespace LabScheduler
 			{
 				return null;
 			}
-			System.Data.DataRow row = rowView.Row;
-			return row;
+			return rowView.Row;
 		}
 	
 		private void FillControls() 
