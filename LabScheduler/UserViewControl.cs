@@ -258,7 +258,7 @@ namespace LabScheduler
 				return;
 			}
 			string message = 				
-				string.Format("Are you sure you want to delete user '{0}'?"
+				string.Format(UserBL.CONFIRM_DELETE_USER
 				, activeRow["UserName"].ToString());
 			
 			if( UIHelper.ShowQuestion(message) == DialogResult.Yes)
