@@ -180,7 +180,7 @@ namespace LabScheduler
 	
 		protected override bool IsValid()
 		{
-			bool isValid = _userBL.IsValid(base.EntityId,this.txtUserName.Text, this.txtPass.Text,this.txtTitle.Text, this.txtMail.Text, this.txtPhone.Text, this.chkAdmin.Checked);
+			bool isValid = _userBL.IsValid(base.EntityId,this.txtUserName.Text, this.txtPass.Text,this.txtTitle.Text, this.txtPhone.Text, this.txtMail.Text, this.chkAdmin.Checked);
 			if(isValid == false)
 			{
 				UIHelper.ShowError(_userBL.Errors);		
