@@ -20,11 +20,6 @@ namespace LabScheduler.BusinessLogicLayer
         {
         }
 
-        private static string Quote(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         public DataTable GetSchedules(int resourceId)
         {
             string sql = string.Empty;
@@ -108,7 +103,7 @@ namespace LabScheduler.BusinessLogicLayer
                 + ") VALUES ("
                 + "'{0}', '{1}', '{2}', {3}, {4}, {5}, '{6}', '{7}', '{8}'"
                 + ")";
-            sql = string.Format(CultureInfo.InvariantCulture, sql, Quote(subject), Quote(room), Quote(noStudents), userId, reasonId, resourceId, Quote(comment), startTime, endTime);
+            sql = string.Format(CultureInfo.InvariantCulture, sql, EscapeSql(subject), EscapeSql(room), EscapeSql(noStudents), userId, reasonId, resourceId, EscapeSql(comment), startTime, endTime);
             DatabaseProxy.ExecuteCommand(sql);
         }
 	
@@ -118,7 +113,7 @@ namespace LabScheduler.BusinessLogicLayer
                 + "subject = '{1}', room = '{2}', noStudents = '{3}', reasonId = {4}, resourceId = {5}, "
                 + "comment = '{6}', startTime = '{7}', endTime = '{8}' "
                 + "WHERE scheduleId = {0}";
-            sql = string.Format(CultureInfo.InvariantCulture, sql, scheduleId, Quote(subject), Quote(room), Quote(noStudents), reasonId, resourceId, Quote(comment), startTime, endTime);
+            sql = string.Format(CultureInfo.InvariantCulture, sql, scheduleId, EscapeSql(subject), EscapeSql(room), EscapeSql(noStudents), reasonId, resourceId, EscapeSql(comment), startTime, endTime);
             DatabaseProxy.ExecuteCommand(sql);
         }
 	

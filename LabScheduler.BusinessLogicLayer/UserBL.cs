@@ -15,11 +15,6 @@ namespace LabScheduler.BusinessLogicLayer
         {
         }
 
-        private static string Quote(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         public DataTable GetUsers()
         {
             string sql = "SELECT userId, userName, pass, title, phone, mail, isAdmin FROM [user]";
@@ -38,7 +33,7 @@ namespace LabScheduler.BusinessLogicLayer
         {
             User user = null;
             
-            string sql = string.Format("SELECT userId, userName, pass, title, phone, mail, isAdmin FROM [user] WHERE userName = '{0}' AND pass = '{1}'", Quote(userName), Quote(pass));
+            string sql = string.Format("SELECT userId, userName, pass, title, phone, mail, isAdmin FROM [user] WHERE userName = '{0}' AND pass = '{1}'", EscapeSql(userName), EscapeSql(pass));
             DataSet ds = DatabaseProxy.ExecuteDataSet(sql);
             
             if (ds.Tables[0].Rows.Count > 0)
@@ -52,14 +47,14 @@ namespace LabScheduler.BusinessLogicLayer
         public int InsertUser(string userName, string pass, string title, string phone, string mail, bool isAdmin)
         {
             string sql = "INSERT INTO [user](userName, pass, title, phone, mail, isAdmin) VALUES('{0}', '{1}', '{2}', '{3}', '{4}', {5} )";
-            sql = string.Format(sql, Quote(userName), Quote(pass), Quote(title), Quote(phone), Quote(mail), isAdmin ? 1 : 0);
+            sql = string.Format(sql, EscapeSql(userName), EscapeSql(pass), EscapeSql(title), EscapeSql(phone), EscapeSql(mail), isAdmin ? 1 : 0);
             return DatabaseProxy.ExecuteCommand(sql); 
         }
 
         public int UpdateUser(int userId, string userName, string pass, string title, string phone, string mail, bool isAdmin)
         {
             string sql = "UPDATE [user] SET userName = '{1}', pass = '{2}', title = '{3}', phone = '{4}', mail = '{5}', isAdmin = {6} WHERE userId = {0} ";
-            sql = string.Format(sql, userId, Quote(userName), Quote(pass), Quote(title), Quote(phone), Quote(mail), isAdmin ? 1 : 0);
+            sql = string.Format(sql, userId, EscapeSql(userName), EscapeSql(pass), EscapeSql(title), EscapeSql(phone), EscapeSql(mail), isAdmin ? 1 : 0);
             return DatabaseProxy.ExecuteCommand(sql);
         }
 
@@ -100,7 +95,7 @@ namespace LabScheduler.BusinessLogicLayer
 	
         public bool IsDuplicate(int userId, string userName)
         {
-            string sql = string.Format("SELECT COUNT(userId) FROM [user] WHERE userId <> {0} AND userName = '{1}'", userId, Quote(userName));
+            string sql = string.Format("SELECT COUNT(userId) FROM [user] WHERE userId <> {0} AND userName = '{1}'", userId, EscapeSql(userName));
             DataSet ds = DatabaseProxy.ExecuteDataSet(sql);
             int numberOfUsers = int.Parse(ds.Tables[0].Rows[0][0].ToString());
             return (numberOfUsers > 0);
