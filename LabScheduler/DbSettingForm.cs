@@ -1,15 +1,9 @@
 using System;
 using LabScheduler.BusinessLogicLayer;
 using LabScheduler.Utils;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Configuration.Assemblies;
 using System.Drawing;
-using System.IO;
 using System.Resources;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
-using System.Security.Permissions;
 using System.Windows.Forms;
 
 namespace LabScheduler
