@@ -139,8 +139,8 @@ namespace LabScheduler.BusinessLogicLayer {
 
 			// The new id is taken as the largest resourceId, which holds only if no other insert
 			// runs between these two statements.
-			sqlInsertResource = "SELECT max(resourceId) FROM resource";
-            DataSet ds = DatabaseProxy.ExecuteDataSet(sqlInsertResource);
+			string sqlGetResourceId = "SELECT max(resourceId) FROM resource";
+            DataSet ds = DatabaseProxy.ExecuteDataSet(sqlGetResourceId);
 			int resourceId = Convert.ToInt32(ds.Tables[0].Rows[0][0].ToString());
 
 			// Property values are written only after the resource row exists and its id is known.
